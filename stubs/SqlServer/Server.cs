@@ -216,14 +216,14 @@ namespace SqlServerStandIn
             {
                 o.Write((byte)0xD1);
                 for (int i = 0; i < v.Length; i++)
-                    if (kinds[i] == 0xE7 && v[i] is not DBNull)
+                    if (v[i] is DBNull) { if (kinds[i] == 0xE7) o.Write(-1L); else o.Write((byte)0); }
+                    else if (kinds[i] == 0xE7)
                     {
                         var b = Encoding.Unicode.GetBytes(Convert.ToString(v[i], CultureInfo.InvariantCulture));
                         o.Write((long)b.Length);
                         if (b.Length > 0) { o.Write(b.Length); o.Write(b); }
                         o.Write(0);
                     }
-                    else if (v[i] is DBNull) { if (kinds[i] == 0xE7) o.Write(-1L); else o.Write((byte)0); }
                     else { o.Write((byte)8); if (kinds[i] == 0x26) o.Write((long)v[i]); else o.Write(Convert.ToDouble(v[i])); }
             }
             Done(o, 0x01, 0);
