@@ -126,6 +126,7 @@ public class wap_myAccount_BLL_Tests
 		Assert.Equal(new[] { b.id, a.id }, page.Select(m => m.id));
 		Assert.Equal(new[] { 6m, 5m }, page.Select(m => m.money));
 		Assert.Equal("充值 6", page[0].remark);
+		Assert.Equal(new[] { 2L, 1L }, page.Select(m => m.HangBiaoShi));
 		Assert.Null(bll.GetListVo(10, 2, "siteid=8", "*", "id", 0, 1));
 	}
 

@@ -344,6 +344,7 @@ namespace BralaRia.ClassManager.DAL
                 info.remark = dr["remark"].ToString();
                 info.payTime = long.Parse(dr["payTime"].ToString());
                 info.addTime = DateTime.Parse(dr["addTime"].ToString());
+                info.HangBiaoShi = long.Parse(dr["HangBiaoShi"].ToString());
                 infolist.Add(info);
            }
              return infolist ;
