@@ -58,7 +58,7 @@ namespace SqlServerStandIn
                                 o.Write(Convert.FromHexString("00000B00060100110001FF0F0007D0000002"));
                                 break;
                             case 0x10: // LOGIN7: not checked
-                                o.Write((byte)0xAD); o.Write((short)(1 + 4 + 1 + 2 * 8 + 4)); o.Write((byte)1);
+                                o.Write((byte)0xAD); o.Write((short)(1 + 4 + 1 + 2 * 7 + 4)); o.Write((byte)1);
                                 o.Write(Convert.FromHexString("74000004")); BVarChar(o, "StandIn"); o.Write(Convert.FromHexString("10000000"));
                                 o.Write(Convert.FromHexString("E3080007050904D0240000")); // ENVCHANGE collation
                                 Done(o, 0, 0);
