@@ -60,7 +60,7 @@ namespace SqlServerStandIn
                             case 0x10: // LOGIN7: not checked
                                 o.Write((byte)0xAD); o.Write((short)(1 + 4 + 1 + 2 * 7 + 4)); o.Write((byte)1);
                                 o.Write(Convert.FromHexString("74000004")); BVarChar(o, "StandIn"); o.Write(Convert.FromHexString("10000000"));
-                                o.Write(Convert.FromHexString("E3080007050904D0240000")); // ENVCHANGE collation
+                                o.Write(Convert.FromHexString("E308000705")); o.Write(Collation); o.Write((byte)0); // ENVCHANGE collation
                                 Done(o, 0, 0);
                                 break;
                             case 0x01: // SQL batch
